@@ -22,7 +22,7 @@ public class CameraPosition : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		if (other.tag == "FinalCamera") {
 			Debug.Log ("Final cam");
-			flasTwo = false;
+			flasTwo = true;
 			transform.position = new Vector3 (233f, 2.12f, -5.63f);
 		}
 	}

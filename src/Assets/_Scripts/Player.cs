@@ -78,11 +78,16 @@ public class Player : MonoBehaviour {
 
 			}
 			if (win){
-				
+				if (Input.GetKey(KeyCode.R)){
+					Application.LoadLevel("PlayScreen");
+				}else if (Input.GetKey(KeyCode.E)){
+					Application.Quit();
+				}
 			}
 		} else {
 			if (health <= 0 || insanity <= 0 ){
 				onPlay = false;
+				dead = true;
 			}
 			if (transform.position.x > 67.0f && transform.position.x < 112.0f && transform.position.y < -0.3) {
 				jumpActive = false;
@@ -304,13 +309,15 @@ public class Player : MonoBehaviour {
 		
 		if (other.tag == "FinalCamera") {
 			Debug.Log(health); 
-			(camera.GetComponent<CameraPosition>()).flasTwo = false;
+			(camera.GetComponent<CameraPosition>()).flasTwo = true;
 			camera.transform.position = new Vector3(233f, 2.12f, -5.63f);
 		}
 		
 
 		if (other.tag == "WinnerHouse") {
 			GameObject tempScreen = (GameObject) Instantiate (winScreen, new Vector3(camera.transform.position.x, camera.transform.position.y,camera.transform.position.z+1.0f), Quaternion.identity);
+			win = true;
+			onPlay = false;
 			if (Input.GetKey(KeyCode.R)){
 				Destroy(tempScreen);
 				Debug.Log ("asdsa");
