@@ -248,6 +248,8 @@ public class GameTests {
 		Play (1);
 		ColourOn (KeyCode.Alpha3);
 		Assert.All (names, name => Assert.InRange (Cell (name, 5), 19, 21));
+		Play (1);
+		Assert.Equal (3, Find ("Shark").GetComponent<Enemy> ().enemyId);
 	}
 
 	[Fact]
@@ -299,7 +301,7 @@ public class GameTests {
 		kid.insanity = 1;
 		ColourOn (KeyCode.Alpha1);
 		Play (10, KeyCode.LeftAlt);
-		Assert.Contains (Engine.objects, o => o.name == "DeadScreen(Clone)");
+		Assert.Single (Engine.objects, o => o.name == "DeadScreen(Clone)");
 		Play (1, KeyCode.R);
 		Player again = GameObject.FindGameObjectWithTag ("Player").GetComponent<Player> ();
 		Assert.NotSame (kid, again);

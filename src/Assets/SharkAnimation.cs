@@ -48,6 +48,7 @@ public class SharkAnimation : MonoBehaviour {
 	bool onAttack;
 	
 	int animSharkIdle;
+	int sharkId;
 
 	GameObject player;
 	Player playerProperties;
@@ -58,6 +59,7 @@ public class SharkAnimation : MonoBehaviour {
 		player = GameObject.FindGameObjectWithTag("Player");
 		playerProperties = player.GetComponent<Player>();
 		enemy = GetComponent<Enemy>();
+		sharkId = enemy.enemyId;
 
 		isAngler = false; 
 		isFish = false; 
@@ -75,6 +77,7 @@ public class SharkAnimation : MonoBehaviour {
 			isFish = false; 
 			isSeahorse = false; 
 			isShark = true; 
+			enemy.enemyId = sharkId;
 		}
 		
 		if(playerProperties.isR){

@@ -27,6 +27,7 @@ public class Player : MonoBehaviour {
 	public GameObject deadScreen;
 	public Camera camera;
 	private bool dead, win;
+	private GameObject tempScreen;
 	// Use this for initialization
 	void Start () {
 		onPlay = true;
@@ -66,7 +67,9 @@ public class Player : MonoBehaviour {
 	void Update () {
 		if (!onPlay) {
 			if (dead) {
-				GameObject tempScreen = (GameObject) Instantiate (deadScreen, new Vector3(camera.transform.position.x, camera.transform.position.y,camera.transform.position.z+1.0f), Quaternion.identity);
+				if (tempScreen == null) {
+					tempScreen = (GameObject) Instantiate (deadScreen, new Vector3(camera.transform.position.x, camera.transform.position.y,camera.transform.position.z+1.0f), Quaternion.identity);
+				}
 				if (Input.GetKey(KeyCode.R)){
 					Destroy(tempScreen);
 					Debug.Log ("asdsa");
