@@ -3,18 +3,18 @@ using UnityEngine;
 public class CameraPosition : MonoBehaviour {
 
 	public GameObject kid;
-	private bool flag;
-	public bool flasTwo;
+	private bool onCamCtrl;
+	public bool onFinalCamera;
 
 	// Use this for initialization
 	void Start () {
-		flag = false;
-		flasTwo = false;
+		onCamCtrl = false;
+		onFinalCamera = false;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if (!flag && !flasTwo) {
+		if (!onCamCtrl && !onFinalCamera) {
 			transform.position = new Vector3 (kid.transform.position.x+3.0f, transform.position.y, transform.position.z);
 		}
 	}
@@ -22,21 +22,21 @@ public class CameraPosition : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		if (other.tag == "FinalCamera") {
 			Debug.Log ("Final cam");
-			flasTwo = true;
+			onFinalCamera = true;
 			transform.position = new Vector3 (233f, 2.12f, -5.63f);
 		}
 	}
 
 	void OnTriggerStay(Collider other){
 		if (other.tag == "CamCtrl") {
-			flag = true;
+			onCamCtrl = true;
 			transform.position = new Vector3 (kid.transform.position.x+3f, kid.transform.position.y+0.8f, transform.position.z);
 		}
 	}
 
 	void OnTriggerExit(Collider other) {
 		if (other.tag == "CamCtrl") {
-			flag = false;
+			onCamCtrl = false;
 		}
 	}
 

@@ -312,7 +312,7 @@ public class Player : MonoBehaviour {
 		
 		if (other.tag == "FinalCamera") {
 			Debug.Log(health); 
-			(camera.GetComponent<CameraPosition>()).flasTwo = true;
+			camera.GetComponent<CameraPosition>().onFinalCamera = true;
 			camera.transform.position = new Vector3(233f, 2.12f, -5.63f);
 		}
 		
