@@ -11,11 +11,11 @@ public class RatAnimation : MonoBehaviour {
 	Vector2 frameOffset;
 	int i;
 
-	int sharkIdleMin = 1; 
-	int	sharkIdleMax = 4; 
+	int ratIdleMin = 1; 
+	int	ratIdleMax = 4; 
 
-	int sharkAttackMin = 5; 
-	int	sharkAttackMax = 7; 
+	int ratAttackMin = 5; 
+	int	ratAttackMax = 7; 
 
 	int anglerIdle = 8; 
 
@@ -28,7 +28,7 @@ public class RatAnimation : MonoBehaviour {
 	int seahorsesMin = 19; 
 	int seahorsesMax = 21; 
 
-	int animSharkAttack = 1;
+	int animRatAttack = 1;
 	int animAnglerIdle = 2;
 	int animAnglerAttack = 3;
 
@@ -39,7 +39,7 @@ public class RatAnimation : MonoBehaviour {
 
 	public float animTime;
 
-	bool isShark;
+	bool isRat;
 	bool isAngler;
 	bool isFish;
 	bool isSeahorse;
@@ -47,7 +47,7 @@ public class RatAnimation : MonoBehaviour {
 	public bool attack;
 	bool onAttack;
 
-	int animSharkIdle;
+	int animRatIdle;
 	
 	GameObject player;
 	Player playerProperties;
@@ -60,7 +60,7 @@ public class RatAnimation : MonoBehaviour {
 		isAngler = false; 
 		isFish = false; 
 		isSeahorse = false; 
-		isShark = true;
+		isRat = true;
 		onAttack = false;
 		
 	}
@@ -72,14 +72,14 @@ public class RatAnimation : MonoBehaviour {
 			isAngler = false; 
 			isFish = false; 
 			isSeahorse = false; 
-			isShark = true; 
+			isRat = true; 
 		}
 
 		if(playerProperties.isR){
 			isAngler = true; 
 			isFish = false; 
 			isSeahorse = false; 
-			isShark = false; 
+			isRat = false; 
 			
 		}
 		
@@ -87,7 +87,7 @@ public class RatAnimation : MonoBehaviour {
 			isAngler = false; 
 			isFish = true; 
 			isSeahorse = false; 
-			isShark = false; 
+			isRat = false; 
 			
 		}
 		
@@ -96,7 +96,7 @@ public class RatAnimation : MonoBehaviour {
 			isAngler = false; 
 			isFish = false; 
 			isSeahorse = true; 
-			isShark = false; 
+			isRat = false; 
 			
 		}
 
@@ -108,13 +108,13 @@ public class RatAnimation : MonoBehaviour {
 		Debug.Log("Find Animation");
 
 
-		if(isShark == true){
+		if(isRat == true){
 			if(onAttack == true){
 
-				currentAnim = animSharkAttack; 
+				currentAnim = animRatAttack; 
 			}
 			else {
-				currentAnim = animSharkIdle; 
+				currentAnim = animRatIdle; 
 			}
 		}
 
@@ -153,18 +153,18 @@ public class RatAnimation : MonoBehaviour {
 		}
 
 
-		if(currentAnim == animSharkIdle){
-			currentFrame = Mathf.Clamp(currentFrame, sharkIdleMin, sharkIdleMax + 1); 
-			if(currentFrame > sharkIdleMax){
-				currentFrame = sharkIdleMin; 
+		if(currentAnim == animRatIdle){
+			currentFrame = Mathf.Clamp(currentFrame, ratIdleMin, ratIdleMax + 1); 
+			if(currentFrame > ratIdleMax){
+				currentFrame = ratIdleMin; 
 			}
 		}
 
-		if(currentAnim == animSharkAttack){
-			currentFrame = Mathf.Clamp(currentFrame, sharkAttackMin, sharkAttackMax + 1); 
+		if(currentAnim == animRatAttack){
+			currentFrame = Mathf.Clamp(currentFrame, ratAttackMin, ratAttackMax + 1); 
 
-			if(currentFrame > sharkAttackMax){
-				currentFrame = sharkAttackMin; 
+			if(currentFrame > ratAttackMax){
+				currentFrame = ratAttackMin; 
 			}
 		}
 

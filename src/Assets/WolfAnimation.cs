@@ -11,11 +11,11 @@ public class WolfAnimation : MonoBehaviour {
 	Vector2 frameOffset;
 	int i;
 	
-	int sharkIdleMin = 1; 
-	int	sharkIdleMax = 4; 
+	int wolfIdleMin = 1; 
+	int	wolfIdleMax = 4; 
 	
-	int sharkAttackMin = 5; 
-	int	sharkAttackMax = 7; 
+	int wolfAttackMin = 5; 
+	int	wolfAttackMax = 7; 
 	
 	int anglerIdle = 8; 
 	
@@ -28,7 +28,7 @@ public class WolfAnimation : MonoBehaviour {
 	int seahorsesMin = 19; 
 	int seahorsesMax = 21; 
 	
-	int animSharkAttack = 1;
+	int animWolfAttack = 1;
 	int animAnglerIdle = 2;
 	int animAnglerAttack = 3;
 	
@@ -39,7 +39,7 @@ public class WolfAnimation : MonoBehaviour {
 	
 	public float animTime;
 	
-	bool isShark;
+	bool isWolf;
 	bool isAngler;
 	bool isFish;
 	bool isSeahorse;
@@ -47,7 +47,7 @@ public class WolfAnimation : MonoBehaviour {
 	public bool attack;
 	bool onAttack;
 	
-	int animSharkIdle;
+	int animWolfIdle;
 	
 	GameObject player;
 	Player playerProperties;
@@ -60,7 +60,7 @@ public class WolfAnimation : MonoBehaviour {
 		isAngler = false; 
 		isFish = false; 
 		isSeahorse = false; 
-		isShark = true;
+		isWolf = true;
 		onAttack = false;
 		
 	}
@@ -72,14 +72,14 @@ public class WolfAnimation : MonoBehaviour {
 			isAngler = false; 
 			isFish = false; 
 			isSeahorse = false; 
-			isShark = true; 
+			isWolf = true; 
 		}
 		
 		if(playerProperties.isR){
 			isAngler = true; 
 			isFish = false; 
 			isSeahorse = false; 
-			isShark = false; 
+			isWolf = false; 
 			
 		}
 		
@@ -87,7 +87,7 @@ public class WolfAnimation : MonoBehaviour {
 			isAngler = false; 
 			isFish = true; 
 			isSeahorse = false; 
-			isShark = false; 
+			isWolf = false; 
 			
 		}
 		
@@ -96,7 +96,7 @@ public class WolfAnimation : MonoBehaviour {
 			isAngler = false; 
 			isFish = false; 
 			isSeahorse = true; 
-			isShark = false; 
+			isWolf = false; 
 			
 		}
 		
@@ -108,13 +108,13 @@ public class WolfAnimation : MonoBehaviour {
 		Debug.Log("Find Animation");
 		
 		
-		if(isShark == true){
+		if(isWolf == true){
 			if(onAttack == true){
 				
-				currentAnim = animSharkAttack; 
+				currentAnim = animWolfAttack; 
 			}
 			else {
-				currentAnim = animSharkIdle; 
+				currentAnim = animWolfIdle; 
 			}
 		}
 		
@@ -153,18 +153,18 @@ public class WolfAnimation : MonoBehaviour {
 		}
 		
 		
-		if(currentAnim == animSharkIdle){
-			currentFrame = Mathf.Clamp(currentFrame, sharkIdleMin, sharkIdleMax + 1); 
-			if(currentFrame > sharkIdleMax){
-				currentFrame = sharkIdleMin; 
+		if(currentAnim == animWolfIdle){
+			currentFrame = Mathf.Clamp(currentFrame, wolfIdleMin, wolfIdleMax + 1); 
+			if(currentFrame > wolfIdleMax){
+				currentFrame = wolfIdleMin; 
 			}
 		}
 		
-		if(currentAnim == animSharkAttack){
-			currentFrame = Mathf.Clamp(currentFrame, sharkAttackMin, sharkAttackMax + 1); 
+		if(currentAnim == animWolfAttack){
+			currentFrame = Mathf.Clamp(currentFrame, wolfAttackMin, wolfAttackMax + 1); 
 			
-			if(currentFrame > sharkAttackMax){
-				currentFrame = sharkAttackMin; 
+			if(currentFrame > wolfAttackMax){
+				currentFrame = wolfAttackMin; 
 			}
 		}
 		
